@@ -100,6 +100,7 @@ public class DatabaseManager2 : UnityEngine.MonoBehaviour {
 	/// onward, because the int Range excludes its upper bound.
 	/// </summary>
 	public void randomize() {
+		id2.Clear ();
 		for (int k = 0; k < n; k++) {
 			id2.Add (k);
 		}

@@ -20,7 +20,7 @@ public class PauseMenu : MonoBehaviour
         else
         {
             pauseMenuCanvas.SetActive(false);
-            Time.timeScale = 0f;
+            Time.timeScale = 1f;
         }
         // The toggle is read after the state is applied, so the canvas change appears on the next
         // frame.
