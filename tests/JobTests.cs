@@ -107,7 +107,7 @@ public class JobTests {
 		Assert.Equal (13 + 1, Count ("Floor(Clone)"));
 		Assert.Equal (2 + 1, Host.scene.Count (g => g.name.StartsWith ("BG") && g.activeInHierarchy));
 		var spawned = new List<(double time, string name)> ();
-		while (Host.clock - start < 60) {
+		for (int k = 0; k < 6000 && Host.clock - start < 60; k++) {
 			int seen = Host.scene.Count;
 			Host.Frame ();
 			spawned.AddRange (Host.scene.Skip (seen).Where (g => tiles.Contains (g.name)).Select (g => (Host.clock, g.name)));
