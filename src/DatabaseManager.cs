@@ -32,7 +32,7 @@ public class DatabaseManager : MonoBehaviour {
 			File.WriteAllBytes (newpath, load.bytes);
 		}
 		conn = "URI=file:" + newpath;
-		dbconn = (IDbConnection)new SqliteConnection (conn);
+		dbconn = new SqliteConnection (conn);
 		dbconn.Open();
 		dbcmd = dbconn.CreateCommand ();
 		sqlQuery = "SELECT Score FROM hiscore";

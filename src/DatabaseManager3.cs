@@ -46,7 +46,7 @@ public class DatabaseManager3 : UnityEngine.MonoBehaviour {
 			File.WriteAllBytes (newpath, load.bytes);
 		}
 		conn = "URI=file:" + newpath;
-		dbconn = (IDbConnection)new SqliteConnection (conn);
+		dbconn = new SqliteConnection (conn);
 		dbconn.Open ();
 		dbcmd = dbconn.CreateCommand ();
 		sqlQuery = "SELECT * FROM inggris;";
@@ -81,7 +81,7 @@ public class DatabaseManager3 : UnityEngine.MonoBehaviour {
 
 	public void UpdateScoreDB(int score) {
 		conn = "URI=file:" + newpath;
-		dbconn = (IDbConnection)new SqliteConnection (conn);
+		dbconn = new SqliteConnection (conn);
 		dbconn.Open ();
 		dbcmd = dbconn.CreateCommand ();
 		// Keeps the larger of the stored and new score for level 2. For example, stored 40 and new
