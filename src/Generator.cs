@@ -56,14 +56,14 @@ public class Generator : MonoBehaviour {
 		// tiles are placed.
 		float q = (25 / panjangTile);
 		for (int k = 0; k<q; k++) {
-			UnityEngine.Object.Instantiate (floor, new Vector3 (x, y, z), Quaternion.identity);
+			Instantiate (floor, new Vector3 (x, y, z), Quaternion.identity);
 			x += panjangTile;
 		}
 	}
 
 	public void MakeStartBG() {
-		UnityEngine.Object.Instantiate (BG1, new Vector3 (-4f, 0.2f, 0.2f), Quaternion.identity);
-		UnityEngine.Object.Instantiate (BG1, new Vector3 (4.98f, 0.2f, 0.2f), Quaternion.identity);
+		Instantiate (BG1, new Vector3 (-4f, 0.2f, 0.2f), Quaternion.identity);
+		Instantiate (BG1, new Vector3 (4.98f, 0.2f, 0.2f), Quaternion.identity);
 	}
 
 	public void FirstQuestion() {
@@ -71,29 +71,29 @@ public class Generator : MonoBehaviour {
 	}
 	public void MakeQuestion() {
 		
-		UnityEngine.Object.Instantiate (Question, new Vector3 (16f, -1.3f, -3f), Quaternion.identity);
+		Instantiate (Question, new Vector3 (16f, -1.3f, -3f), Quaternion.identity);
 		// id2 maps the question count to a shuffled row, so no row repeats until all n have been
 		// shown.
-		index2 = UnityEngine.GameObject.Find ("DatabaseManager").GetComponent<DatabaseManager2> ().id2 [index];
+		index2 = GameObject.Find ("DatabaseManager").GetComponent<DatabaseManager2> ().id2 [index];
 		Debug.Log (index2);
-		UnityEngine.GameObject.Find ("QuestionBox").GetComponent<UnityEngine.TextMesh> ().text = UnityEngine.GameObject.Find ("DatabaseManager").GetComponent<DatabaseManager2> ().soal [index2];
-		UnityEngine.GameObject.Find ("AnswerBox1").GetComponent<UnityEngine.TextMesh> ().text = UnityEngine.GameObject.Find ("DatabaseManager").GetComponent<DatabaseManager2> ().jawaban1 [index2];
-		UnityEngine.GameObject.Find("AnswerBox2").GetComponent<UnityEngine.TextMesh>().text = UnityEngine.GameObject.Find("DatabaseManager").GetComponent<DatabaseManager2>().jawaban2[index2];
+		GameObject.Find ("QuestionBox").GetComponent<TextMesh> ().text = GameObject.Find ("DatabaseManager").GetComponent<DatabaseManager2> ().soal [index2];
+		GameObject.Find ("AnswerBox1").GetComponent<TextMesh> ().text = GameObject.Find ("DatabaseManager").GetComponent<DatabaseManager2> ().jawaban1 [index2];
+		GameObject.Find("AnswerBox2").GetComponent<TextMesh>().text = GameObject.Find("DatabaseManager").GetComponent<DatabaseManager2>().jawaban2[index2];
 		// Only the collider of the door matching the key stays enabled. Any key other than "01"
 		// counts as the second answer.
-		if (UnityEngine.GameObject.Find("DatabaseManager").GetComponent<DatabaseManager2>().kunci[index2] == "01")
+		if (GameObject.Find("DatabaseManager").GetComponent<DatabaseManager2>().kunci[index2] == "01")
 		{
-			UnityEngine.GameObject.Find("Door2").GetComponent<BoxCollider2D>().enabled = false;
+			GameObject.Find("Door2").GetComponent<BoxCollider2D>().enabled = false;
 		}
 		else
 		{
-			UnityEngine.GameObject.Find("Door1").GetComponent<BoxCollider2D>().enabled = false;
+			GameObject.Find("Door1").GetComponent<BoxCollider2D>().enabled = false;
 		}
 		index++;
 		// After the last question, the count restarts at 0 and the order is reshuffled.
-		if (index == UnityEngine.GameObject.Find ("DatabaseManager").GetComponent<DatabaseManager2> ().n) {
+		if (index == GameObject.Find ("DatabaseManager").GetComponent<DatabaseManager2> ().n) {
 			index = 0;
-			UnityEngine.GameObject.Find ("DatabaseManager").GetComponent<DatabaseManager2> ().randomize ();
+			GameObject.Find ("DatabaseManager").GetComponent<DatabaseManager2> ().randomize ();
 		}
 		StartCoroutine (delay3 ());
 	}
@@ -103,41 +103,41 @@ public class Generator : MonoBehaviour {
 		// While isQuestion is set only plain floor spawns, keeping obstacles away from the
 		// question.
 		if (isQuestion) {
-			UnityEngine.Object.Instantiate (floor, new Vector3 (x, y, z), Quaternion.identity);
+			Instantiate (floor, new Vector3 (x, y, z), Quaternion.identity);
 		}else if(isSpace){
-			UnityEngine.Object.Instantiate (floor, new Vector3 (x, y, z), Quaternion.identity);
+			Instantiate (floor, new Vector3 (x, y, z), Quaternion.identity);
 			isSpace = false;
 			temp = 0;
 		}else if(tempBefore != 0){
-			UnityEngine.Object.Instantiate (floor, new Vector3 (x, y, z), Quaternion.identity);
+			Instantiate (floor, new Vector3 (x, y, z), Quaternion.identity);
 			isSpace = true;
 		}else if(temp == 0){
-			UnityEngine.Object.Instantiate (floor, new Vector3 (x, y, z), Quaternion.identity);
+			Instantiate (floor, new Vector3 (x, y, z), Quaternion.identity);
 		}else if(temp == 1){
-			UnityEngine.Object.Instantiate (pipe, new Vector3 (x, y, z), Quaternion.identity);
+			Instantiate (pipe, new Vector3 (x, y, z), Quaternion.identity);
 		}else if(temp == 2){
-			UnityEngine.Object.Instantiate (fence, new Vector3 (x, y, z), Quaternion.identity);
+			Instantiate (fence, new Vector3 (x, y, z), Quaternion.identity);
 		}else if(temp == 3){
-			UnityEngine.Object.Instantiate (hydrant, new Vector3 (x, y, z), Quaternion.identity);
+			Instantiate (hydrant, new Vector3 (x, y, z), Quaternion.identity);
 		}
 		tempBefore = temp;
 		StartCoroutine(delay());
 	}
 
 	public void MakeBG() {
-		int temp = UnityEngine.Random.Range (0, 3);
+		int temp = Random.Range (0, 3);
 		if (temp == 0)
 		{
-			UnityEngine.Object.Instantiate (BG1, new Vector3 (13.96f, 0.2f, 0.5f), Quaternion.identity);
+			Instantiate (BG1, new Vector3 (13.96f, 0.2f, 0.5f), Quaternion.identity);
 
 		}
 		else if (temp == 1)
 		{
-			UnityEngine.Object.Instantiate (BG2, new Vector3 (13.96f, 0f, 0.5f), Quaternion.identity);
+			Instantiate (BG2, new Vector3 (13.96f, 0f, 0.5f), Quaternion.identity);
 		}
 		else
 		{
-			UnityEngine.Object.Instantiate (BG3, new Vector3 (13.96f, -0.6f, 0.5f), Quaternion.identity);
+			Instantiate (BG3, new Vector3 (13.96f, -0.6f, 0.5f), Quaternion.identity);
 		}
 		StartCoroutine (delay2 ());
 	}
