@@ -1,3 +1,4 @@
+using UnityEngine;
 using System.Collections.Generic;
 using System.Data;
 using Mono.Data.SqliteClient;
@@ -7,7 +8,7 @@ using System.IO;
 /// Loads the inggris question table, shuffles the order it is asked in, then starts the first
 /// question.
 /// </summary>
-public class DatabaseManager3 : UnityEngine.MonoBehaviour {
+public class DatabaseManager3 : MonoBehaviour {
 
 	public List<int> id;
 	public List<int> id2;
@@ -35,11 +36,11 @@ public class DatabaseManager3 : UnityEngine.MonoBehaviour {
 		jawaban2 = new List<string> ();
 		// The bundled database is copied to writable storage only on first run. Later runs reuse
 		// the copy and its saved scores.
-		filepath = "jar:file://" + UnityEngine.Application.dataPath + "!/assets/mtk.db";
-		newpath = UnityEngine.Application.persistentDataPath + "/mtk.db";
+		filepath = "jar:file://" + Application.dataPath + "!/assets/mtk.db";
+		newpath = Application.persistentDataPath + "/mtk.db";
 
 		if (!File.Exists (newpath)) {
-			UnityEngine.WWW load = new UnityEngine.WWW (filepath);
+			WWW load = new WWW (filepath);
 			while (!load.isDone) {
 			}
 
@@ -68,10 +69,10 @@ public class DatabaseManager3 : UnityEngine.MonoBehaviour {
 		dbcmd = null;
 		dbconn.Close ();
 		dbconn = null;
-		UnityEngine.Debug.Log (n);
+		Debug.Log (n);
 		randomize ();
 		// The lists and the shuffle must be ready before Generator2 asks for a question.
-		UnityEngine.GameObject.Find ("Generator").GetComponent<Generator2>().FirstQuestion();
+		GameObject.Find ("Generator").GetComponent<Generator2>().FirstQuestion();
 	}
 	
 	// Update is called once per frame
@@ -106,10 +107,10 @@ public class DatabaseManager3 : UnityEngine.MonoBehaviour {
 		}
 		for (int i = 0; i < id.Count; i++) {
 			int temp = id2 [i];
-			int randomIndex = UnityEngine.Random.Range (i, id2.Count);
+			int randomIndex = Random.Range (i, id2.Count);
 			id2 [i] = id2 [randomIndex];
 			id2 [randomIndex] = temp;
-			UnityEngine.Debug.Log(id2[i]);
+			Debug.Log(id2[i]);
 		}
 	}
 }
