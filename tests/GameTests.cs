@@ -10,8 +10,8 @@ using Xunit;
 // The tests share the stand-in's static scene.
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
-/// <summary>Each job of the game, played on the scenes as the start builds them.</summary>
-public class JobTests {
+/// <summary>What the game does, played on the scenes as the start builds them.</summary>
+public class GameTests {
 	static readonly string[] tiles = { "Floor(Clone)", "Pipe(Clone)", "Hydrant(Clone)", "Fence(Clone)" };
 
 	static double start;
